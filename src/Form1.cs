@@ -67,16 +67,16 @@ namespace powernarty
         private void Form1_Load(object sender, System.EventArgs e)
         {
             
-sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             this.WindowState = FormWindowState.Maximized;
             // An exact client height of 800 selects the large splash image. Every other height
             // gets the small one.
             if (this.ClientSize.Height == 800)
             {
-                Bitmap img = new Bitmap(sciezkaprogramu + "\\grafika\\duzes.jpg");
+                Bitmap img = new Bitmap(sciezkaprogramu + "/grafika/duzes.jpg");
                 pictureBox1.Image = img;
             }  else {
-                Bitmap img = new Bitmap(sciezkaprogramu + "\\grafika\\males.jpg");
+                Bitmap img = new Bitmap(sciezkaprogramu + "/grafika/males.jpg");
            
                 pictureBox1.Image = img;
             }
@@ -185,7 +185,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             int iley= this.ClientSize.Height/294;
             Graphics grp = this.CreateGraphics();
          
-            Bitmap img = new Bitmap(sciezkaprogramu + "\\grafika\\tlo111.jpg");
+            Bitmap img = new Bitmap(sciezkaprogramu + "/grafika/tlo111.jpg");
             powernartyvga.grafika.DrawImageTransparent(grp, img, new System.Drawing.Rectangle(0,this.ClientSize.Height/2+this.ClientSize.Height/40,
                 this.ClientSize.Width,this.ClientSize.Height-(this.ClientSize.Height/2+this.ClientSize.Height/40)));
             img.Dispose();
@@ -337,7 +337,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
 
             SqlCeConnection Con;
             
-            string pat = sciezkaprogramu+ "\\slowacja.sdf"; 
+            string pat = sciezkaprogramu+ "/slowacja.sdf"; 
             string po = "";
             string p1 = p;
             int t2 = t;
@@ -506,7 +506,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
         string internetUrl = "http://203.0.113.10/slowacja/sqlcesa35.dll";
         string publisher = "SYNCSERVER";
         string publisherDatabase = "slowacja";
-        string pathsdf=@""+sciezkaprogramu+"\\slowacja.sdf";
+        string pathsdf=@""+sciezkaprogramu+"/slowacja.sdf";
         SqlCeReplication rep = null;
         rep = new SqlCeReplication();
         rep.InternetUrl = @""+internetUrl+"";
@@ -674,6 +674,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
 			this.listView1.FullRowSelect = true;
 			this.listView1.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
 			this.listView1.Location = new System.Drawing.Point(0, 0);
+			this.listView1.MultiSelect = false;
 			this.listView1.Name = "listView1";
 			this.listView1.Size = new System.Drawing.Size(480, 310);
 			this.listView1.TabIndex = 2;

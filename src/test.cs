@@ -116,7 +116,7 @@ namespace powernarty
         public test()
         {
             InitializeComponent();
-            sciezkaprogramu = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            sciezkaprogramu = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
         }
 
@@ -143,7 +143,7 @@ namespace powernarty
                 // the parallel arrays and must match a file named <index>.jpg in the stoki folder.
                 tt = Form1.zazn;
                 Graphics g = e.Graphics;
-                Bitmap bitmap = new Bitmap(sciezkaprogramu + "\\stoki\\" + tt + ".jpg");
+                Bitmap bitmap = new Bitmap(sciezkaprogramu + "/stoki/" + tt + ".jpg");
 
 
                 powernartyvga.grafika.DrawImageTransparent(g, bitmap, new System.Drawing.Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height));
@@ -281,7 +281,7 @@ namespace powernarty
         {
             // The bitmap is loaded on every click, even the one that hides it, so
             // pictureBox1.Image always holds the current resort's photo before it is shown.
-            Bitmap bitmap = new Bitmap(sciezkaprogramu + "\\stoki\\" + tt + ".jpg");
+            Bitmap bitmap = new Bitmap(sciezkaprogramu + "/stoki/" + tt + ".jpg");
             pictureBox1.Image = bitmap;
             if (menuItem1.Text == "Ukryj")
             {
@@ -411,7 +411,7 @@ namespace powernarty
                 FileStream fileStream = null;
                 HttpWebRequest webRequest = null;
                 HttpWebResponse webResponse = null;
-                string downloadPath = sciezkaprogramu + "\\stoki\\cam.jpg";
+                string downloadPath = sciezkaprogramu + "/stoki/cam.jpg";
 
 
                 string Url = adres;

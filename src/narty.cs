@@ -10,9 +10,18 @@ namespace powernartyvga
         private MenuItem menuItem1;
         private Label label1;
 
-        public narty()
+        public narty() : this("Narty.pl", "www.narty.pl")
+        {
+        }
+
+        /// <summary>
+        /// A partner's screen: its name and web address.
+        /// </summary>
+        protected narty(string nazwa, string www)
         {
             InitializeComponent();
+            this.Text = nazwa;
+            label1.Text = " \n Partner programu \n \n " + nazwa + " \n " + www;
         }
 
         private void InitializeComponent()
@@ -27,7 +36,6 @@ namespace powernartyvga
             this.label1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label1.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
             this.label1.Name = "label1";
-            this.label1.Text = " \n Partner programu \n \n Narty.pl \n www.narty.pl";
             this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             this.AutoScaleDimensions = new System.Drawing.SizeF(192F, 192F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
@@ -36,7 +44,6 @@ namespace powernartyvga
             this.Controls.Add(this.label1);
             this.Menu = this.mainMenu1;
             this.Name = "narty";
-            this.Text = "Narty.pl";
             this.ResumeLayout(false);
         }
 

@@ -401,7 +401,7 @@ namespace powernarty
         }
 
         /// <summary>
-        /// Downloads the image at adres into stoki\cam.jpg next to the program, then shows it in
+        /// Downloads the image at adres into stoki/cam.jpg next to the program, then shows it in
         /// pictureBox1. Errors are reported in a message box and not rethrown.
         /// </summary>
         public void DownloadImageFile(string adres)

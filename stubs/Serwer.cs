@@ -29,9 +29,17 @@ public static class Serwer
         listener.Start();
         Thread loop = new Thread(() =>
         {
-            while (true)
-                using (TcpClient client = listener.AcceptTcpClient())
-                    Answer(client.GetStream(), Path.GetFullPath(publicationFile));
+            try
+            {
+                while (true)
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        // CheckConnection aborts its request once it has the status line.
+                        try { Answer(client.GetStream(), Path.GetFullPath(publicationFile)); }
+                        catch (IOException) { }
+                    }
+            }
+            catch (SocketException) { } // Stop() ends the loop.
         });
         loop.IsBackground = true;
         loop.Start();

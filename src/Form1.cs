@@ -93,6 +93,10 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
         }
 		private void timer1_Tick(object sender, System.EventArgs e)
         {
+            // The timer is switched off first, so this one-time start-up work (filling the list,
+            // loading data, asking about sync) runs on the first tick only, even while a message
+            // box below is open. Every tick adds ten more list items.
+            atimers.Enabled = false;
             // Setting the wait cursor twenty times has the same effect as setting it once.
             for (int k = 0; k < 20; k++)
             { Cursor.Current = Cursors.WaitCursor; }            
@@ -123,9 +127,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                 MessageBox.Show("Bład sqlce");
             }
             Cursor.Current = Cursors.Default;
-                // The timer is switched off here so this one-time start-up work (filling the list,
-                // loading data, asking about sync) runs on the first tick only. Every tick adds
-                // ten more list items, so a second tick would duplicate the list.
                 atimers.Enabled = false;
                 // The splash picture is disposed rather than hidden, so it cannot be shown again
                 // later.
@@ -343,12 +344,15 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             int t2 = t;
 
             Con = new SqlCeConnection(@"Data Source=" + pat + ";" + @"password = " + po + "");
-            // Open and ExecuteReader are outside the try, so a SqlCeException from them reaches
-            // the caller. timer1_Tick catches it there.
+            // Open and ExecuteReader are outside the inner try, so a SqlCeException from them
+            // reaches the caller. timer1_Tick catches it there.
             Con.Open();
 
+            SqlCeDataReader Rd = null;
+            try
+            {
             SqlCeCommand Cmd = new SqlCeCommand(p1, Con);
-            SqlCeDataReader Rd = Cmd.ExecuteReader();
+            Rd = Cmd.ExecuteReader();
 
             try
             {
@@ -398,8 +402,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
               
 
             }
-           // The reader and connection are closed only when reading succeeds. After a
-           // SqlCeException inside the loop they stay open.
            Rd.Close();
 
            
@@ -413,6 +415,14 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
               
                  MessageBox.Show(sqlexc.ToString());
                
+            }
+            }
+            finally
+            {
+                // After an error in ExecuteReader or while reading, the reader and connection
+                // are released here too, so the database file is not left locked.
+                if (Rd != null) Rd.Dispose();
+                Con.Dispose();
             }
         }
 
@@ -837,8 +847,9 @@ public class CheckConnection
         catch (WebException webEx)
         {
             // A WebException will be raised if the Status of the 
-            // response is not "OK".
+            // response is not "OK". Its response is closed, so it does not keep the connection.
             string exceptionMessage = webEx.Message;
+            if (webEx.Response != null) webEx.Response.Close();
 
             // Make sure the reference to connection is false 
             // at this point.

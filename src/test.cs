@@ -187,9 +187,8 @@ namespace powernarty
                     g.DrawString(wwwstoku[tt], new Font(FontFamily.GenericSerif, 9, FontStyle.Bold), new SolidBrush(Color.White), new RectangleF(widthratio * 25, (this.ClientSize.Height / 5 * 4), (widthratio * 190), (this.ClientSize.Height / 6)), myFormat);
 
 
-                // Form1 and other rows are drawn before this point; no drawing may follow, since g
-                // is disposed here.
-                g.Dispose();
+                // g belongs to the paint event and is left for it to dispose.
+                grayPen.Dispose();
                 myFormat.Dispose();
                 myFormat1.Dispose();
             }
@@ -214,7 +213,7 @@ namespace powernarty
                 else
                 {
                     DownloadImageFile(kamera[tt]);
-                    pictureBox1.Visible = true;
+                    pictureBox1.Visible = pictureBox1.Image != null;
                     pictureBox1.Size = new System.Drawing.Size(this.ClientSize.Width, this.ClientSize.Height);
 
                 }
@@ -280,14 +279,17 @@ namespace powernarty
         private void menuItem1_Click(object sender, EventArgs e)
         {
             // The bitmap is loaded on every click, even the one that hides it, so
-            // pictureBox1.Image always holds the current resort's photo before it is shown.
+            // pictureBox1.Image holds the current resort's photo before it is shown. The picture
+            // it replaces is disposed, and hiding leaves no image set.
             Bitmap bitmap = new Bitmap(sciezkaprogramu + "/stoki/" + tt + ".jpg");
+            if (pictureBox1.Image != null) pictureBox1.Image.Dispose();
             pictureBox1.Image = bitmap;
             if (menuItem1.Text == "Ukryj")
             {
             // Setting powieksz back to 0 lets test_Paint draw the contact card again once the
             // photo is hidden.
             powieksz = 0;
+            pictureBox1.Image = null;
             bitmap.Dispose();
             menuItem1.Text = "Pokaz";
             pictureBox1.Visible = false;
@@ -387,8 +389,9 @@ namespace powernarty
                 g0 = 1;
                 atimers.Interval = 100;
                 atimers.Enabled = true;
-                // A Tick handler is added on every start, so repeated starts attach the same
-                // handler more than once, and each tick then grows the box several times.
+                // The handler is taken off before it is added, so it is attached once however
+                // often the zoom starts.
+                atimers.Tick -= new System.EventHandler(this.timer1_Tick);
                 atimers.Tick += new System.EventHandler(this.timer1_Tick);
 
 
@@ -402,11 +405,15 @@ namespace powernarty
 
         /// <summary>
         /// Downloads the image at adres into stoki/cam.jpg next to the program, then shows it in
-        /// pictureBox1. Errors are reported in a message box and not rethrown.
+        /// pictureBox1. Errors are reported in a message box and not rethrown, and leave
+        /// pictureBox1 without an image.
         /// </summary>
         public void DownloadImageFile(string adres)
             {
                 Cursor.Current = Cursors.WaitCursor;
+                // The previous picture is disposed first, so it no longer holds cam.jpg.
+                if (pictureBox1.Image != null) pictureBox1.Image.Dispose();
+                pictureBox1.Image = null;
 
                 FileStream fileStream = null;
                 HttpWebRequest webRequest = null;
@@ -435,6 +442,7 @@ namespace powernarty
 
 
                         Stream targetStream = null;
+                        bool pobrane = false;
                         try
                         {
                             // Any old file is deleted first, because OpenOrCreate does not
@@ -456,6 +464,7 @@ namespace powernarty
                                 targetStream.Write(data, 0, count);
                                 targetStream.Flush();
                             }
+                            pobrane = true;
                         }
                         catch (Exception ex1)
                         {
@@ -463,18 +472,23 @@ namespace powernarty
                         }
                         finally
                         {
-                            targetStream.Close();
+                            if (targetStream != null) targetStream.Close();
                             targetStream = null;
                         }
                         // The file is opened only after targetStream is closed in the finally
-                        // block, so the written data is complete on disk.
-                        pictureBox1.Image = new Bitmap(downloadPath);
+                        // block, so the written data is complete on disk; after an error it is
+                        // not opened at all.
+                        if (pobrane) pictureBox1.Image = new Bitmap(downloadPath);
 
 
                     }
                 }
                 catch (Exception ex2)
                 {
+                    // A reply with an error status comes with the exception and is closed, so it
+                    // does not keep the connection.
+                    WebException webEx = ex2 as WebException;
+                    if (webEx != null && webEx.Response != null) webEx.Response.Close();
                     MessageBox.Show("Błąd połączenia. Kod błędu :" + ex2.Message);
                 }
 

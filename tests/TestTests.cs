@@ -66,6 +66,37 @@ namespace tests
         }
 
         [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void WebcamThatCannotBeFetchedSaysSoOnceAndShowsNoPicture(bool serverDown)
+        {
+            string file, cam = Path.Combine(Ui.Folder, "stoki", "cam.jpg");
+            TcpListener server = Ui.Server("", out file);
+            if (serverDown)
+                server.Stop();
+            else
+            {
+                // The picture arrives, but cam.jpg cannot be written.
+                File.Delete(cam);
+                Directory.CreateDirectory(cam);
+            }
+            try
+            {
+                using (test card = Card(2))
+                {
+                    Assert.StartsWith("Błąd połączenia", TapBand(card, 0.08, DialogResult.OK).Single());
+                    Assert.False(Picture(card).Visible);
+                }
+            }
+            finally
+            {
+                server.Stop();
+                if (!serverDown)
+                    Directory.Delete(cam);
+            }
+        }
+
+        [Theory]
         [InlineData(1, 0.08, "Brak widoku")]
         [InlineData(3, 0.7, "Brak adresu email")]
         [InlineData(0, 0.28, "W tym miejscu AutoMapa prowadzi to celu!")]

@@ -243,16 +243,16 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             format.Dispose();
             sf.Dispose();
             // ii acts as a flag that is expected to be set elsewhere, for example after the nosal
-            // search form. The row whose name exactly equals nosal.zanzaczone is selected once,
+            // search form. The row whose name exactly equals nosal.zaznaczone is selected once,
             // and then the flag is cleared so later repaints keep the user's own selection.
             if (ii != 0)
             {
-                if (nosal.zanzaczone.Length != 0)
+                if (nosal.zaznaczone.Length != 0)
                 {
-                    string zaz = nosal.zanzaczone;
+                    string zaz = nosal.zaznaczone;
                     for (int wyszuk = 0; wyszuk < 10; wyszuk++)
                     {
-                        if (nosal.zanzaczone == nazwastoku[wyszuk])
+                        if (nosal.zaznaczone == nazwastoku[wyszuk])
                         {
                             listView1.Items[wyszuk].Selected = true;
                         }

@@ -16,7 +16,7 @@ namespace powernarty
         /// Full name of the slope found by the last search, "" when nothing was found. Form1.rysuj
         /// selects the row with this name while Form1.ii is not 0.
         /// </summary>
-        public static string zanzaczone = "";
+        public static string zaznaczone = "";
 
         public nosal()
         {
@@ -62,11 +62,11 @@ namespace powernarty
         {
             // The first of the ten listed slopes whose name holds the typed text is taken.
             string szukany = textBox1.Text.Trim().ToLower();
-            zanzaczone = "";
-            for (int i = 0; i < 10 && szukany.Length != 0 && zanzaczone.Length == 0; i++)
+            zaznaczone = "";
+            for (int i = 0; i < 10 && szukany.Length != 0 && zaznaczone.Length == 0; i++)
             {
                 if (Form1.nazwastoku[i].ToLower().IndexOf(szukany) >= 0)
-                    zanzaczone = Form1.nazwastoku[i];
+                    zaznaczone = Form1.nazwastoku[i];
             }
             Form1.ii = 1;
             this.Close();

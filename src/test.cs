@@ -20,7 +20,7 @@ namespace powernarty
         private Label label1;
         private PictureBox pictureBox1;
 
-        public static string emai;
+        public static string email;
         public static Timer atimers;
         public static string sciezkaprogramu;
 
@@ -247,9 +247,9 @@ namespace powernarty
                     MessageBox.Show("Brak adresu email");
                 else
                 {
-                    // The address is handed over through the static emai field, so it must be set
+                    // The address is handed over through the static email field, so it must be set
                     // before test2 is created and shown.
-                    emai = emailstoku[tt];
+                    email = emailstoku[tt];
                     test2 newMDIChild = new test2();
                     newMDIChild.ShowDialog();
                 }

@@ -6,7 +6,7 @@ using Microsoft.WindowsMobile.PocketOutlook;
 namespace powernarty
 {
     /// <summary>
-    /// Writes an e-mail to the resort whose address test put into test.emai.
+    /// Writes an e-mail to the resort whose address test put into test.email.
     /// </summary>
     public class test2 : System.Windows.Forms.Form
     {
@@ -22,7 +22,7 @@ namespace powernarty
         public test2()
         {
             InitializeComponent();
-            label1.Text = "Do: " + test.emai;
+            label1.Text = "Do: " + test.email;
         }
 
         private void InitializeComponent()
@@ -80,7 +80,7 @@ namespace powernarty
         private void menuItem1_Click(object sender, EventArgs e)
         {
             EmailMessage wiadomosc = new EmailMessage();
-            wiadomosc.To.Add(new Recipient(test.emai));
+            wiadomosc.To.Add(new Recipient(test.email));
             wiadomosc.Subject = textBox1.Text;
             wiadomosc.BodyText = textBox2.Text;
             wiadomosc.Send("ActiveSync");

@@ -139,7 +139,7 @@ namespace tests
                     fields[1].Text = "Czy są wolne pokoje?";
                     dialog.Menu.MenuItems[0].PerformClick();
                 });
-            Assert.Equal("scr@velkaraca.sk", test.emai);
+            Assert.Equal("scr@velkaraca.sk", test.email);
             string mail = File.ReadAllText(Directory.GetFiles(outbox).Single());
             Assert.Contains("To: scr@velkaraca.sk", mail);
             Assert.Contains("Subject: Noclegi", mail);

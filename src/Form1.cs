@@ -21,8 +21,8 @@ namespace powernarty
         public static string[] snieg;
         public static int t;
         public static int liczba=1;
-        public static int ii = 0;
-        public static int y = 0;
+        public static int wyszukano = 0;
+        public static int bladsynchronizacji = 0;
         public static DateTime datas;
         public static string[] nazwastoku = {"Jasna", "Martinske Hole", "Donovaly", "Drenica", "Ruzomberok",
                                          "Vratna", "Wielka Racza", "Strbske Pleso","Jasenska","Kubínska Hoľa","Orava"};
@@ -242,10 +242,10 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             grp.Dispose();
             format.Dispose();
             sf.Dispose();
-            // ii acts as a flag that is expected to be set elsewhere, for example after the nosal
-            // search form. The row whose name exactly equals nosal.zaznaczone is selected once,
-            // and then the flag is cleared so later repaints keep the user's own selection.
-            if (ii != 0)
+            // wyszukano is set by the nosal search form. The row whose name exactly equals
+            // nosal.zaznaczone is selected once, and then the flag is cleared so later repaints
+            // keep the user's own selection.
+            if (wyszukano != 0)
             {
                 if (nosal.zaznaczone.Length != 0)
                 {
@@ -258,7 +258,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                         }
                     }
                 }
-                ii = 0;
+                wyszukano = 0;
             }
            
             // Taps on MENU and ZAMKNIJ are ignored until the first full draw has happened.
@@ -510,9 +510,9 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
         public void synchronizacja()
         {
         Cursor.Current = Cursors.WaitCursor;
-        // y is a static failure flag. It has to be reset on every call, or one earlier failure
-        // would block the reload below for good.
-        y = 0;
+        // bladsynchronizacji is a static failure flag. It has to be reset on every call, or one
+        // earlier failure would block the reload below for good.
+        bladsynchronizacji = 0;
         string internetUrl = "http://203.0.113.10/slowacja/sqlcesa35.dll";
         string publisher = "SYNCSERVER";
         string publisherDatabase = "slowacja";
@@ -545,7 +545,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             {
                 MessageBox.Show("Serwer jest wyłączony! ", "Powiadomienie",
           MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                y =1;
+                bladsynchronizacji =1;
             }
         
         } 
@@ -564,7 +564,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             {
                 MessageBox.Show("Serwer jest wyłączony! ", "Powiadomienie",
           MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                y= 1;
+                bladsynchronizacji= 1;
             }
        }
 
@@ -572,7 +572,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
 
         // The reload and the success message happen only when neither Synchronize call threw a
         // SqlCeException. Any other exception type is not caught and leaves this method.
-        if (y == 0)
+        if (bladsynchronizacji == 0)
         {
             pobierz();
                    MessageBox.Show("Wykonałem Synchronizacje!", "Powiadomienie",

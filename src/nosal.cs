@@ -14,7 +14,7 @@ namespace powernarty
 
         /// <summary>
         /// Full name of the slope found by the last search, "" when nothing was found. Form1.rysuj
-        /// selects the row with this name while Form1.ii is not 0.
+        /// selects the row with this name while Form1.wyszukano is not 0.
         /// </summary>
         public static string zaznaczone = "";
 
@@ -68,7 +68,7 @@ namespace powernarty
                 if (Form1.nazwastoku[i].ToLower().IndexOf(szukany) >= 0)
                     zaznaczone = Form1.nazwastoku[i];
             }
-            Form1.ii = 1;
+            Form1.wyszukano = 1;
             this.Close();
         }
 

@@ -37,7 +37,7 @@ namespace powernarty
         public static string[] wwwstoku = { "www.jasna.sk", "www.martinky.com", "www.parksnow.sk", "www.skidrienica.sk", "www.skipark.sk", "www.vratna.sk", "www.velkaraca.sk", "www.parksnow.sk", "www.jasenskadolina.sk", "www.skikubinskahola.sk", "www.oravasnow.sk" };
         public static string[] kamera = { "http://www.holidayinfo.sk/camera.cgi?c=198", "brak", "http://www.holidayinfo.sk/camera.cgi?c=451", "http://www.holidayinfo.sk/camera.cgi?c=46518", "http://www.holidayinfo.sk/camera.cgi?c=548&size=0", "http://www.vratna.sk/wcam/web_vratna.jpg", "http://www.holidayinfo.sk/camera.cgi?c=710", "http://www.holidayinfo.sk/camera.cgi?c=465", "brak", "http://www.holidayinfo.sk/camera.cgi?c=1136486", "http://www.oravasnow.sk/webcam/online1.jpg" };
 
-        public static int tt, g0 = 0, w, h, powieksz = 0;
+        public static int tt, etappowiekszania = 0, w, h, powieksz = 0;
 
         [DllImport("armv4iAmApi.dll")]
         public static extern bool AmShowMap(CGeoPoint ptCenter, double dfScale);
@@ -312,15 +312,15 @@ namespace powernarty
             // Each tick grows the box by 1/24 of the client width, which is 20 px at a width of
             // 480.
             int skok = this.ClientSize.Width / 24;
-            // A g0 value of 1 means a zoom has just been started by a double-click, so the size
-            // restarts from the client area; 2 means it continues from the last w and h.
-            if (g0 == 1)
+            // An etappowiekszania value of 1 means a zoom has just been started by a double-click,
+            // so the size restarts from the client area; 2 means it continues from the last w and h.
+            if (etappowiekszania == 1)
             {
                 w = this.ClientSize.Width;
                 h = this.ClientSize.Height;
             }
             powieksz = 1;
-            g0 = 2;
+            etappowiekszania = 2;
       
             atimers.Interval = 1;
             w = w + (skok);
@@ -375,18 +375,18 @@ namespace powernarty
 
         private void pictureBox1_DoubleClick(object sender, EventArgs e)
         {
-            // A double-click while a zoom has run (g0 is 2) stops the timer. Otherwise the zoom
-            // starts again from the client size.
-            if (g0 == 2)
+            // A double-click while a zoom has run (etappowiekszania is 2) stops the timer.
+            // Otherwise the zoom starts again from the client size.
+            if (etappowiekszania == 2)
             {
-                g0 = 1;
+                etappowiekszania = 1;
                 atimers.Enabled = false;
 
             }
 
             else
             {
-                g0 = 1;
+                etappowiekszania = 1;
                 atimers.Interval = 100;
                 atimers.Enabled = true;
                 // The handler is taken off before it is added, so it is attached once however

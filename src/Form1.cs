@@ -97,9 +97,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             // loading data, asking about sync) runs on the first tick only, even while a message
             // box below is open. Every tick adds ten more list items.
             atimers.Enabled = false;
-            // Setting the wait cursor twenty times has the same effect as setting it once.
-            for (int k = 0; k < 20; k++)
-            { Cursor.Current = Cursors.WaitCursor; }            
+            Cursor.Current = Cursors.WaitCursor;
 
 
             // Only ten names are added although nazwastoku and miejsce hold eleven entries and the
@@ -141,8 +139,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                 {
 
                        
-                        DialogResult pytanie = DialogResult.None;
-                        pytanie = MessageBox.Show("Dane mogą być nieaktualne. Ostatnia aktualizacja odbyła sie \n" + datas.ToString() + " \nCzy chcesz wykonać synchronizacje?", "Pobieranie danych koszt ok 20gr",
+                        DialogResult pytanie = MessageBox.Show("Dane mogą być nieaktualne. Ostatnia aktualizacja odbyła sie \n" + datas.ToString() + " \nCzy chcesz wykonać synchronizacje?", "Pobieranie danych koszt ok 20gr",
 		      System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                         if (pytanie == DialogResult.Yes)
                         {
@@ -156,8 +153,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                             }
                             else
                             {
-                                DialogResult pytanie2 = DialogResult.None;
-                                pytanie2 = MessageBox.Show("Czy jesteś połączony poprzez WIFI?", "Pytanie",
+                                DialogResult pytanie2 = MessageBox.Show("Czy jesteś połączony poprzez WIFI?", "Pytanie",
                                   System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                                 if (pytanie2 == DialogResult.Yes)
                                 {
@@ -183,7 +179,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             // 480 px gives ilex 2 and 240 px gives 1. Any width under 240 gives 0, which collapses
             // every ilex-based rectangle.
             int ilex=this.ClientSize.Width/240;
-            int iley= this.ClientSize.Height/294;
             Graphics grp = this.CreateGraphics();
          
             Bitmap img = new Bitmap(sciezkaprogramu + "/grafika/tlo111.jpg");
@@ -249,7 +244,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             {
                 if (nosal.zaznaczone.Length != 0)
                 {
-                    string zaz = nosal.zaznaczone;
                     for (int wyszuk = 0; wyszuk < 10; wyszuk++)
                     {
                         if (nosal.zaznaczone == nazwastoku[wyszuk])
@@ -281,7 +275,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                 {
                     zazn = t;
                    int ilex=this.ClientSize.Width/240;
-            int iley= this.ClientSize.Height/294;
                     Graphics grp = this.CreateGraphics();
                                 
 
@@ -340,8 +333,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             
             string pat = sciezkaprogramu+ "/slowacja.sdf"; 
             string po = "";
-            string p1 = p;
-            int t2 = t;
 
             Con = new SqlCeConnection(@"Data Source=" + pat + ";" + @"password = " + po + "");
             // Open and ExecuteReader are outside the inner try, so a SqlCeException from them
@@ -351,7 +342,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             SqlCeDataReader Rd = null;
             try
             {
-            SqlCeCommand Cmd = new SqlCeCommand(p1, Con);
+            SqlCeCommand Cmd = new SqlCeCommand(p, Con);
             Rd = Cmd.ExecuteReader();
 
             try
@@ -442,7 +433,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
         private void Form1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             int ilex = this.ClientSize.Width / 240;
-            int iley = this.ClientSize.Height / 294;
            if (pozwolenie == 1)
             {
                 if (e.X > 0 && e.X < ilex*117 && e.Y > this.ClientSize.Height/2+this.ClientSize.Height/3+this.ClientSize.Height/12 && e.Y < this.ClientSize.Height/2+this.ClientSize.Height/2)
@@ -467,8 +457,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
         { 
             
             
-                                    DialogResult pytanie = DialogResult.None;
-                        pytanie = MessageBox.Show("Czy chcesz wykonać synchronizacje", "Pobieranie danych koszt ok 20gr",
+                                    DialogResult pytanie = MessageBox.Show("Czy chcesz wykonać synchronizacje", "Pobieranie danych koszt ok 20gr",
 		      System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                         if (pytanie == DialogResult.Yes)
                         {
@@ -479,8 +468,7 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                             }
                             else
                             {
-                                DialogResult pytanie2 = DialogResult.None;
-                                pytanie2 = MessageBox.Show("Czy jesteś połączony poprzez WIFI?", "Pytanie",
+                                DialogResult pytanie2 = MessageBox.Show("Czy jesteś połączony poprzez WIFI?", "Pytanie",
                                   System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
                                 if (pytanie2 == DialogResult.Yes)
                                 {
@@ -516,19 +504,18 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
         string internetUrl = "http://203.0.113.10/slowacja/sqlcesa35.dll";
         string publisher = "SYNCSERVER";
         string publisherDatabase = "slowacja";
-        string pathsdf=@""+sciezkaprogramu+"/slowacja.sdf";
-        SqlCeReplication rep = null;
-        rep = new SqlCeReplication();
-        rep.InternetUrl = @""+internetUrl+"";
-        rep.Publisher = @""+publisher+"";
-        rep.PublisherDatabase = @""+publisherDatabase+"";
+        string pathsdf=sciezkaprogramu+"/slowacja.sdf";
+        SqlCeReplication rep = new SqlCeReplication();
+        rep.InternetUrl = internetUrl;
+        rep.Publisher = publisher;
+        rep.PublisherDatabase = publisherDatabase;
         // NTAuthentication makes the publisher use Windows authentication. No publisher login or
         // password is set here.
         rep.PublisherSecurityMode = SecurityType.NTAuthentication;
-        rep.Publication = @""+publisherDatabase+"";
-        rep.Subscriber = @""+publisherDatabase+"";
-        rep.SubscriberConnectionString = @"Data Source="+pathsdf+"";
-        sciezka=""+pathsdf+"";
+        rep.Publication = publisherDatabase;
+        rep.Subscriber = publisherDatabase;
+        rep.SubscriberConnectionString = @"Data Source="+pathsdf;
+        sciezka=pathsdf;
                 
         // If the local .sdf already exists it is synchronized in place. Otherwise
         // AddSubscription(CreateDatabase) first creates it, and then Synchronize fills it.
@@ -848,16 +835,14 @@ public class CheckConnection
         {
             // A WebException will be raised if the Status of the 
             // response is not "OK". Its response is closed, so it does not keep the connection.
-            string exceptionMessage = webEx.Message;
             if (webEx.Response != null) webEx.Response.Close();
 
             // Make sure the reference to connection is false 
             // at this point.
             connectionExists = false;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            string exceptionMessage = ex.Message;
             connectionExists = false;
         }
         finally

@@ -125,7 +125,6 @@ namespace powernarty
         {
 
             int widthratio;
-            int heightratio;
 
 
             // Only when powieksz is 0 is anything drawn; while the zoom timer runs it is 1, so the
@@ -136,7 +135,6 @@ namespace powernarty
                 // 480-wide client gives 2, while any width under 240 gives 0 and collapses every
                 // width-based box to nothing.
                 widthratio = (this.ClientSize.Width / 240);
-                heightratio = this.ClientSize.Height / 266;
 
                 // The resort index comes from Form1.zazn and is stored in tt, which the tap
                 // handler and the show-photo menu later read. It must be a valid index into all
@@ -161,7 +159,7 @@ namespace powernarty
                 myFormat1.Alignment = StringAlignment.Center;
 
 
-                g.DrawString(("" + nazwastoku[tt] + ""), new Font(FontFamily.GenericSerif, 10, FontStyle.Bold), new SolidBrush(Color.Black), new RectangleF(widthratio * 17, this.ClientSize.Height / 20, (widthratio * 215), (this.ClientSize.Height / 9)), myFormat);
+                g.DrawString(nazwastoku[tt], new Font(FontFamily.GenericSerif, 10, FontStyle.Bold), new SolidBrush(Color.Black), new RectangleF(widthratio * 17, this.ClientSize.Height / 20, (widthratio * 215), (this.ClientSize.Height / 9)), myFormat);
 
                 g.DrawString(adresstoku[tt], new Font(FontFamily.GenericSerif, 9, FontStyle.Bold), new SolidBrush(Color.White), new RectangleF(widthratio * 25, this.ClientSize.Height / 5, (widthratio * 190), (this.ClientSize.Height / 6)), myFormat1);
 
@@ -198,7 +196,6 @@ namespace powernarty
         private void test_MouseDown(object sender, MouseEventArgs e)
         {
             int widthratio = (this.ClientSize.Width / 240);
-            int heightratio = this.ClientSize.Height / 266;
 
             // Each tap region is a horizontal band taken from the same height fractions used when
             // painting. The bands step in fifths of the height and are raised by one thirtieth, so
@@ -232,11 +229,10 @@ namespace powernarty
                 else
                 {
                     Phone phone1 = new Phone();
-                    DialogResult dialogResult1 = DialogResult.None;
-                    dialogResult1 = MessageBox.Show("Czy chcesz się połączyć z informacją", "Wykonywanie połączeń", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                    DialogResult dialogResult1 = MessageBox.Show("Czy chcesz się połączyć z informacją", "Wykonywanie połączeń", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     if (dialogResult1 == DialogResult.Yes)
                     {
-                        phone1.Talk(("" + telefonstoku[tt] + ""));
+                        phone1.Talk(telefonstoku[tt]);
                     }
                 }
             }
@@ -260,14 +256,13 @@ namespace powernarty
                     MessageBox.Show("Brak stony");
                 else
                 {
-                    DialogResult dialogResult1 = DialogResult.None;
-                    dialogResult1 = MessageBox.Show("Czy chcesz otworzyć stronę www stoku?", "Uwaga pobieranie danych!", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                    DialogResult dialogResult1 = MessageBox.Show("Czy chcesz otworzyć stronę www stoku?", "Uwaga pobieranie danych!", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     if (dialogResult1 == DialogResult.Yes)
                     {
                         // Launch Internet Explorer
                         ProcessStartInfo psi = new ProcessStartInfo();
                         psi.FileName = "/Windows/IExplore.exe";
-                        psi.Arguments = "" + wwwstoku[tt] + "";
+                        psi.Arguments = wwwstoku[tt];
                         Process.Start(psi);
                     }
                 }
@@ -415,13 +410,11 @@ namespace powernarty
                 if (pictureBox1.Image != null) pictureBox1.Image.Dispose();
                 pictureBox1.Image = null;
 
-                FileStream fileStream = null;
                 HttpWebRequest webRequest = null;
                 HttpWebResponse webResponse = null;
                 string downloadPath = sciezkaprogramu + "/stoki/cam.jpg";
 
 
-                string Url = adres;
 
                 try
                 {
@@ -430,7 +423,7 @@ namespace powernarty
                     // size is not capped.
                     byte[] data = new byte[1024 * 300];
 
-                    webRequest = (HttpWebRequest)WebRequest.Create(Url);
+                    webRequest = (HttpWebRequest)WebRequest.Create(adres);
                     webRequest.Method = "GET";
                     // The timeout is 120 seconds, and the wait cursor stays up for the whole call.
                     webRequest.Timeout = 120000;
@@ -495,11 +488,6 @@ namespace powernarty
 
                 finally
                 {
-                    if (fileStream != null)
-                    {
-                        fileStream.Close();
-                        fileStream = null;
-                    }
                     if (webRequest != null)
                     {
                         webRequest = null;

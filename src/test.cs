@@ -246,8 +246,8 @@ namespace powernarty
                     // The address is handed over through the static email field, so it must be set
                     // before test2 is created and shown.
                     email = emailstoku[tt];
-                    test2 newMDIChild = new test2();
-                    newMDIChild.ShowDialog();
+                    test2 t2 = new test2();
+                    t2.ShowDialog();
                 }
             }
             if (e.X > (widthratio * 50) && e.X < (widthratio * 150) && e.Y > (this.ClientSize.Height / 5 * 4) - (this.ClientSize.Height / 30) && e.Y < (this.ClientSize.Height / 5 * 5) - (this.ClientSize.Height / 30))

@@ -125,7 +125,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
                 MessageBox.Show("Bład sqlce");
             }
             Cursor.Current = Cursors.Default;
-                atimers.Enabled = false;
                 // The splash picture is disposed rather than hidden, so it cannot be shown again
                 // later.
                 this.pictureBox1.Dispose();

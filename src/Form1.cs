@@ -392,13 +392,6 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
               
 
             }
-           Rd.Close();
-
-           
-            Con.Close();
-           
-            Rd.Dispose();
-           Con.Dispose();
             }
             catch (SqlCeException sqlexc)
             {
@@ -409,8 +402,8 @@ sciezkaprogramu = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.Get
             }
             finally
             {
-                // After an error in ExecuteReader or while reading, the reader and connection
-                // are released here too, so the database file is not left locked.
+                // The reader and connection are released here, also after an error in
+                // ExecuteReader or while reading, so the database file is not left locked.
                 if (Rd != null) Rd.Dispose();
                 Con.Dispose();
             }
